@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour; Start and Update are both empty.
+/// </summary>
+public class SpikeDissapear : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
