@@ -187,7 +187,8 @@ namespace UnityEngine
             var parameters = method.GetParameters();
             try
             {
-                return method.Invoke(b, parameters.Length == 0 ? null : new[] { value == null ? null : Convert.ChangeType(value, parameters[0].ParameterType) });
+                var type = parameters.FirstOrDefault()?.ParameterType;
+                return method.Invoke(b, type == null ? null : new[] { value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type) });
             }
             catch (TargetInvocationException e)
             {

@@ -65,6 +65,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public void SetActive(bool value)
         {
             if (active == value) return;
@@ -220,6 +222,8 @@ namespace UnityEngine
         // A silent clip of lengthSamples / frequency seconds (placeholder sound).
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
             new AudioClip { name = name, length = (float)lengthSamples / frequency };
+
+        public override string ToString() => name;
     }
 
     public class AudioSource : Behaviour
