@@ -72,6 +72,7 @@ public class GameplayController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        OfferTitle();
         DisableEnableFunctioningUI(false);
         musicObject.clip = regularClip;
         // The banner is requested only when ads are not removed and no banner is loaded yet; the
@@ -100,6 +101,9 @@ public class GameplayController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (PlayerPersistntData.Instance.isStarted) {
+            timeInStage += Time.deltaTime;
+        }
         // Escape means exit before a run starts and pause during a run; the same key toggles both,
         // so a second press closes the exit offer or resumes.
         if (Input.GetKeyUp(KeyCode.Escape)) {
@@ -233,6 +237,7 @@ public class GameplayController : MonoBehaviour
         openingCanvas.alpha = 1f;
         if (PlayerData.Instance._SavedData.isPurchasing) {
             normalBtn.interactable = true;
+            normalButtonFader.SetActive(false);
             normalButtonAd.SetActive(false);
             purchaseButton.SetActive(false);
         }
@@ -472,6 +477,7 @@ public class GameplayController : MonoBehaviour
             LeanTween.alpha(endFader.GetComponent<RectTransform>(), 1f, 1.5f).setOnComplete(()=> {
                 PlayerPersistntData.Instance.ReportTimeToSaveData(currentStage,timeInStage);
                 PlayerPersistntData.Instance.ResetSession();
+                theController.PlayerGameOver();
                 SceneManager.LoadScene(2);
             });
         });
@@ -567,9 +573,8 @@ public class GameplayController : MonoBehaviour
                 LeanTween.moveLocalY(creditsTexts,3000,30f).setOnComplete(()=> {
                     finalStatText.SetActive(true);
                     finalStatText.GetComponent<Text>().text = "Cie.... Tamat Nih Ye!\nJago, Apa Tekad ?\n\nTotal Mati Kamu : " + PlayerData.Instance._SavedData.GetAllDeaths() + " Kali\n";
-                    // Only minutes and seconds are shown; a run of one hour or more wraps, so 3725
-                    // seconds shows as 02:05.
-                    finalStatText.GetComponent<Text>().text += "Waktu Run Kamu : " + string.Format("{0:D2}:{1:D2}", TimeSpan.FromSeconds(PlayerPersistntData.Instance.timePlayed).Minutes, TimeSpan.FromSeconds(PlayerPersistntData.Instance.timePlayed).Seconds)+"\n";
+                    // Whole minutes and seconds are shown, so 3725 seconds shows as 62:05.
+                    finalStatText.GetComponent<Text>().text += "Waktu Run Kamu : " + string.Format("{0:D2}:{1:D2}", (int)TimeSpan.FromSeconds(PlayerPersistntData.Instance.timePlayed).TotalMinutes, TimeSpan.FromSeconds(PlayerPersistntData.Instance.timePlayed).Seconds)+"\n";
                     finalStatText.GetComponent<Text>().text += "Udah Bangga Belum ? SS gih .. ";
                     LeanTween.value(finalStatText,0,1f,1f).setOnUpdate((float f)=> {
                         finalStatText.GetComponent<Text>().color = new Color(1,1,1,f);

@@ -79,12 +79,12 @@ public class GeneralTrap : MonoBehaviour
 
     public void Restore()
     {
-        // Re-enabling the collider lets a one-shot trap fire again after a reset.
+        // Showing the sprite and re-enabling the collider lets a one-shot trap fire again after a reset.
         if (isOnce)
         {
             if (GetComponent<SpriteRenderer>())
             {
-                GetComponent<SpriteRenderer>().enabled = false;
+                GetComponent<SpriteRenderer>().enabled = true;
             }
 
             GetComponent<Collider2D>().enabled = true;

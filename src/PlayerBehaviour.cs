@@ -127,7 +127,7 @@ public class PlayerBehaviour : MonoBehaviour {
     //#### SUPPORTING METHODS ####//
 
     private void OnCollisionEnter2D(Collision2D Col) {
-        // Ground counts by tag or by name, but OnCollisionExit2D checks only the tag.
+        // Ground counts by tag or by name, on leaving as on landing.
         if ((Col.gameObject.CompareTag("Ground") || Col.gameObject.name.Contains("Ground"))) {
             isGrounded = true;
             GetComponent<Animator>().SetBool("IsJumping", false);
@@ -183,7 +183,7 @@ public class PlayerBehaviour : MonoBehaviour {
         }
     }
     private void OnCollisionExit2D(Collision2D Col) {
-        if (Col.gameObject.CompareTag("Ground")) {
+        if (Col.gameObject.CompareTag("Ground") || Col.gameObject.name.Contains("Ground")) {
             isGrounded = false;
             thisSource.loop = false;
             if (Col.gameObject.name.Contains("parent")) {

@@ -235,7 +235,7 @@ public class SavedData
     }
 
     /// <summary>
-    /// Only raises the flag in memory and does not save it.
+    /// Raises the flag and saves it, like Increment and ReportTimeInStage.
     /// </summary>
     public void DoPurchase()
     {
@@ -243,6 +243,7 @@ public class SavedData
         {
             isPurchasing = true;
         }
+        PlayerData.Instance.SavePlayerProfile();
 
     }
 
