@@ -136,6 +136,7 @@ namespace UnityEngine
         {
             foreach (Transform child in g.transform) DestroyNow(child.gameObject);
             foreach (var b in g.components.OfType<MonoBehaviour>()) b.live = false;
+            g.transform.parent?.children.Remove(g.transform);
             g.destroyed = true;
             objects.Remove(g);
         }

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal bool destroyed;
 
         // A destroyed or missing object tests false, as in Unity.
-        public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+        public static implicit operator bool(Object o) => o is not null && !o.destroyed && !(o is Component c && c.gameObject.destroyed);
 
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent, null, null);
 
@@ -127,7 +127,7 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         Transform parentTransform;
-        readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Quaternion rotation = Quaternion.identity;
