@@ -83,8 +83,6 @@ namespace UnityEngine
             foreach (var b in receivers) Engine.Call(b, methodName, value);
         }
 
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
@@ -244,7 +242,6 @@ namespace UnityEngine
         public string lastTrigger;
         public string trueBools => string.Join(" ", bools.Where(p => p.Value).Select(p => p.Key));
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var value) && value;
         public void SetTrigger(string name) => lastTrigger = name;
         public void StopPlayback() { }
     }
