@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public static void Broadcast(string message, object value)
         {
-            foreach (var b in Live().ToList()) if (Method(b.GetType(), message) != null) Call(b, message, value);
+            foreach (var b in Live().ToList()) Call(b, message, value);
         }
 
         internal static void RequestLoad(int index) => sceneToLoad = index;
@@ -169,7 +169,7 @@ namespace UnityEngine
 
         static void Send(GameObject g, string message, object value)
         {
-            foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) if (Method(b.GetType(), message) != null) Call(b, message, value);
+            foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) Call(b, message, value);
         }
 
         internal static MethodInfo Method(Type type, string name)
