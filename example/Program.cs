@@ -49,7 +49,7 @@ public static class Program
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
     // The active object of that name, else an inactive one.
-    static GameObject Find(string name) =>
+    public static GameObject Find(string name) =>
         Engine.Objects.Where(g => g.name == name).OrderByDescending(g => g.activeInHierarchy).FirstOrDefault() ?? throw new Exception("no object named " + name);
 
     static void Click(GameObject target, string name)

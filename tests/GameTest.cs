@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -46,8 +45,7 @@ public abstract class GameTest : IDisposable
         Do("click TitleButton", "wait 1", "click " + mode, "wait 1", "touch Ground");
     }
 
-    protected static GameObject Get(string name) =>
-        Engine.Objects.Where(g => g.name == name).OrderByDescending(g => g.activeInHierarchy).First();
+    protected static GameObject Get(string name) => Program.Find(name);
 
     protected static T Get<T>(string name) => Get(name).GetComponent<T>();
 
