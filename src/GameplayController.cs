@@ -199,6 +199,7 @@ public class GameplayController : MonoBehaviour
             mainCanvas.interactable = false;
             mainCanvas.blocksRaycasts = false;
             mainCanvas.alpha = 0f;
+            OfferOpening();
         }
     }
 

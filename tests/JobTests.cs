@@ -32,9 +32,12 @@ public class JobTests : GameTest
         Assert.False(Shown("OpeningFader"));
         Assert.DoesNotContain("InterstitialAd shown", output.ToString());
         Do("click TitleButton", "wait 1", "click ExtremeButton");
+        PlayerPrefs.SetInt("sessionTries", 2);
         Game.Replay();
         Do("wait 1.2");
         Assert.Equal(new[] { 0f, 1f, 0f }, new[] { Game.titleCanvas.alpha, Game.openingCanvas.alpha, Game.mainCanvas.alpha });
+        Assert.Equal(8, Get("LifeIcons").transform.childCount);
+        Assert.Equal(2, Game.sessionTries);
         Assert.All(PlayerPersistntData.Instance.sessionDeaths, d => Assert.Equal(0, d));
         Assert.Contains("InterstitialAd shown", output.ToString());
     }
@@ -84,8 +87,11 @@ public class JobTests : GameTest
         Do("click TitleButton", "wait 1");
         Assert.True(Clickable("NormalButton"));
         Assert.False(Shown("WatchAdButton") || Shown("NormalLock") || Shown("PurchaseButton"));
+        Do("click NormalButton");
         Game.Replay();
         Do("wait 1.2");
+        Assert.True(Clickable("NormalButton"));
+        Assert.False(Shown("WatchAdButton") || Shown("NormalLock") || Shown("PurchaseButton"));
         Assert.DoesNotContain("BannerView", output.ToString());
         Assert.DoesNotContain("InterstitialAd shown", output.ToString());
     }
