@@ -1,6 +1,7 @@
 // The host's part: starts the game as the Unity player would and plays the player's taps, key
 // presses and physics contacts from commands on standard input, one a line (see README.md).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -29,7 +30,7 @@ public static class Program
             {
                 case "wait": Engine.Run(Number(words[1])); break;
                 case "click": Click(Find(words[1]), words[1]); break;
-                case "send": Find(words[1]).SendMessage(words[2], words.Length > 3 ? Number(words[3]) : null); break;
+                case "send": Send(words); break;
                 case "touch":
                 case "leave":
                     var other = words.Length > 2 ? Find(words[2]) : GameObject.FindGameObjectsWithTag("Player").FirstOrDefault() ?? throw new Exception("no player in play");
@@ -51,6 +52,24 @@ public static class Program
     // The active object of that name, else an inactive one.
     public static GameObject Find(string name) =>
         Engine.Objects.Where(g => g.name == name).OrderByDescending(g => g.activeInHierarchy).FirstOrDefault() ?? throw new Exception("no object named " + name);
+
+    // The scene's only wiring that sends messages: the hold-to-move pad, each message to
+    // GameplayController with the pad control that sends it.
+    static readonly Dictionary<string, string> padMessages = new Dictionary<string, string>
+    {
+        ["MovePlayerLeft"] = "LeftPad", ["MovePlayerRight"] = "RightPad", ["MovePlayerStop"] = "RightPad",
+        ["JumpPlayer"] = "JumpPad", ["Crouch"] = "CrouchPad", ["UnCrouch"] = "CrouchPad",
+    };
+
+    static void Send(string[] words)
+    {
+        if (words[1] != "GameplayController" || !padMessages.TryGetValue(words[2], out var pad))
+            Console.WriteLine("can't send " + words[1] + " " + words[2] + ": only the pad's messages to GameplayController are wired (" + string.Join(", ", padMessages.Keys) + ")");
+        else if (!Find(pad).activeInHierarchy)
+            Console.WriteLine("can't send " + words[2] + ": the pad is hidden");
+        else
+            Find(words[1]).SendMessage(words[2], words.Length > 3 ? Number(words[3]) : null);
+    }
 
     static void Click(GameObject target, string name)
     {

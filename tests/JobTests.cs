@@ -77,7 +77,8 @@ public class JobTests : GameTest
     public void A_purchase_is_saved_unlocks_normal_mode_and_stops_the_ads()
     {
         Launch();
-        Do("click TitleButton", "wait 1", "click PurchaseButton");
+        Do("click TitleButton", "wait 1", "click PurchaseButton", "send GameplayController DoPurchase");
+        Assert.Contains("can't send GameplayController DoPurchase", output.ToString());
         Assert.False(Saved.isPurchasing);
         Game.DoPurchase();
         Assert.True(SavedFile.isPurchasing);
