@@ -29,6 +29,11 @@ public class AdMobController : MonoBehaviour
     private RewardBasedVideoAd multiplyReward,coinReward,chanceReward,globalReward;
 
     private void Awake() {
+        // A controller loaded again with its scene leaves the surviving one in charge.
+        if (Instance) {
+            Destroy(this);
+            return;
+        }
         // Initialised in Awake so ads can be requested from other scripts' Start.
         MobileAds.Initialize(AppID);
 
@@ -39,8 +44,7 @@ public class AdMobController : MonoBehaviour
         Instance = this;
         DontDestroyOnLoad(this);
 
-        // The rewarded video object is shared, so handlers are attached once here; attaching again
-        // in a later Awake would fire each one twice.
+        // The rewarded video object is shared, so handlers are attached once, by the first controller.
         globalReward =  RewardBasedVideoAd.Instance;
         globalReward.OnAdLoaded += HandleRewardBasedVideoLoadedG;
         globalReward.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoadG;
@@ -125,7 +129,10 @@ public class AdMobController : MonoBehaviour
         else {
             adUnitId = IntersitialID;
         }
-        // Initialize an InterstitialAd.
+        // Initialize an InterstitialAd, destroying the one it replaces.
+        if (interstitial != null) {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
 
         // Register for ad events.

@@ -13,11 +13,12 @@ public class TLTNAnswer : MonoBehaviour {
     public TLTNScript coreTLTN;
 
     /// <summary>
-    /// Clears and rescales the text from zero, hides the panel, sets the label and re-arms the
-    /// boulder.
+    /// Clears and rescales the text from zero, hides the panel and the verdict, sets the label and
+    /// re-arms the boulder.
     /// </summary>
     public void Init(string _answer, bool _isCorrect) {
         answerText.transform.localScale = Vector3.zero;
+        correctInCorrect.transform.localScale = Vector3.zero;
         answerText.text = string.Empty;
         answer = _answer;
         answerText.text = answer;

@@ -20,6 +20,7 @@ public class TLTNBoulder : MonoBehaviour {
     }
     public void Reset() {
         transform.localPosition = defaultPosition;
+        transform.localScale = Vector3.one;
         GetComponent<Collider2D>().enabled = true;
     }
 

@@ -71,6 +71,12 @@ public class JobTests : GameTest
         Do("wait 2.1", "click NormalButton", "wait 1");
         Assert.False(Shown("AdLoadFader"));
         Assert.Equal(8, Get("Hearts").transform.childCount);
+
+        // The preload scene loaded again brings a second controller; the ad's handlers still run once.
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        output.GetStringBuilder().Clear();
+        Do("wait 1.2", "click TitleButton", "wait 1", "click WatchAdButton");
+        Assert.Single(output.ToString().Split('\n'), line => line.Contains("HandleRewardBasedVideoStarted"));
     }
 
     [Fact]
@@ -222,6 +228,10 @@ public class JobTests : GameTest
         Do("wait 3.1");
         Assert.True(wrong.GetComponent<SpriteRenderer>().color.r > wrong.GetComponent<SpriteRenderer>().color.g);
         Assert.False(wrong.boulder.GetComponent<Rigidbody2D>().isKinematic);
+        // The respawn puts the side boulders back at full size; the next question hides each verdict.
+        Assert.Equal(Vector3.one, Get("SideBoulder0").transform.localScale);
+        Do("touch QuizZone", "click Mic", "wait 2.1");
+        Assert.Equal(Vector3.zero, wrong.correctInCorrect.transform.localScale);
     }
 
     [Fact]
