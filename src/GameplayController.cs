@@ -82,8 +82,8 @@ public class GameplayController : MonoBehaviour
         }
         listOfSpikesTrap = new List<GameObject>(GameObject.FindGameObjectsWithTag("Trap"));
         PlayerPersistntData.Instance.Reset();
-        foreach (TLTNScript ESTrap in TLTNStages) {
-            ESTrap.Reset();
+        foreach (TLTNScript stage in TLTNStages) {
+            stage.Reset();
         }
         // The interstitial is offered only after the opening fade finishes and only when returning
         // from a game, so a fresh launch never opens with a full-screen ad.
@@ -248,7 +248,7 @@ public class GameplayController : MonoBehaviour
             Destroy(t.gameObject);
         }
         for (int i = 0; i < CalculateHowManyLive(); i++) {
-            var liveIcon = Instantiate(livePrefab, liveButtonParent);
+            Instantiate(livePrefab, liveButtonParent);
 
         }
         theController = FindObjectOfType<SceneController>();
@@ -309,8 +309,7 @@ public class GameplayController : MonoBehaviour
     /// Normal mode always grants 8 lives; extreme mode passes 4 directly.
     /// </summary>
     public int CalculateHowManyLive() {
-        var nilai = 8;
-        return nilai;
+        return 8;
     }
 
     public void StartExtreme() {
@@ -447,8 +446,8 @@ public class GameplayController : MonoBehaviour
             x.GetComponent<GeneralTrap>().Restore();
 
         }
-        foreach (TLTNScript ESTrap in TLTNStages) {
-            ESTrap.Reset();
+        foreach (TLTNScript stage in TLTNStages) {
+            stage.Reset();
         }
         #endregion
         // Gives the respawned player the angle set for the current stage; angles must have an

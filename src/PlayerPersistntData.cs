@@ -131,15 +131,13 @@ public class PlayerPersistntData : MonoBehaviour
     {
 
         Dictionary<string, object> data = new Dictionary<string, object>();
-        List<int> d = sessionDeaths;
-
-        for (int i = 0; i < d.Count; i++)
+        for (int i = 0; i < sessionDeaths.Count; i++)
         {
 
-            if (d[i] > 0)
+            if (sessionDeaths[i] > 0)
             {
 
-                data.Add("Stage Deaths : " + i.ToString(), d[i]);
+                data.Add("Stage Deaths : " + i.ToString(), sessionDeaths[i]);
             }
 
         }
