@@ -64,7 +64,7 @@ public class AdMobController : MonoBehaviour
     #region [BANNER]
     public void RequestBanner()
     {
-        string adUnitId = "ca-app-pub-3940256099942544/6300978111";
+        string adUnitId = BannerIDT;
         // With IsTesting set, the test unit ids assigned in Awake are used instead of the
         // configured ones.
         if (IsTesting) {
