@@ -51,7 +51,7 @@ public class PlayerBehaviour : MonoBehaviour {
     }
 
     public void MoveRight() {
-        if (!thisSource.isPlaying && isGrounded & isAlive && !isCrouching) {
+        if (!thisSource.isPlaying && isGrounded && isAlive && !isCrouching) {
             thisSource.clip = walkSfx;
             thisSource.loop = true;
             thisSource.clip = walkSfx;
@@ -209,8 +209,8 @@ public class PlayerBehaviour : MonoBehaviour {
         thisRigidBody.AddForce(new Vector2(-100f,980f));
         thisRigidBody.angularVelocity = 45f;
         
-            // Dead() true leads to Respawn, false to GameOver, both 2 s later.
-            if (GameplayController.instance.Dead() == true) {
+        // Dead() true leads to Respawn, false to GameOver, both 2 s later.
+        if (GameplayController.instance.Dead() == true) {
             Invoke("Respawn", 2f);
         }
         else {
@@ -221,7 +221,7 @@ public class PlayerBehaviour : MonoBehaviour {
         isAlive = true;
         thisRigidBody.angularVelocity = 0f;
         thisRigidBody.velocity = Vector3.zero;
-        // Kinematic during the reset so physics cannot act until 658.
+        // Kinematic during the reset so physics cannot act until the player is placed.
         thisRigidBody.isKinematic = true;
         transform.rotation = Quaternion.identity;
         thisRigidBody.constraints = RigidbodyConstraints2D.FreezeRotation;
