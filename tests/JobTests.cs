@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of jobs.md, run from the start as the example joins the game's classes.
+// One test for each thing the game does, run from the start as the example joins the game's classes.
 public class JobTests : GameTest
 {
     [Fact]
