@@ -68,23 +68,22 @@ namespace UnityEngine
             foreach (var b in Live().ToList()) if (b.live && b.started) Call(b, "Update");
             foreach (var b in Behaviours().ToList())
             {
-                foreach (var due in b.invokes.Where(i => i.at <= clock + 1e-6).ToList())
+                foreach (var due in b.invokes.Where(i => Due(i.at)).ToList())
                 {
                     b.invokes.Remove(due);
                     Call(b, due.method);
                 }
-                foreach (var r in b.routines.Where(r => r.frame < frame && r.at <= clock + 1e-6).ToList())
+                foreach (var r in b.routines.Where(r => r.frame < frame && Due(r.at)).ToList())
                 {
                     b.routines.Remove(r);
                     Step(b, r.routine);
                 }
             }
-            foreach (var d in doomed.Where(d => d.at <= clock + 1e-6).ToList())
+            foreach (var d in doomed.Where(d => Due(d.at)).ToList())
             {
                 doomed.Remove(d);
                 if (d.target is GameObject g) DestroyNow(g);
-                else if (d.target is Component c) c.gameObject.components.Remove(c);
-                d.target.destroyed = true;
+                else if (d.target is Component c) DestroyNow(c);
             }
             keysUp.Clear();
             if (sceneToLoad is int index)
@@ -93,6 +92,9 @@ namespace UnityEngine
                 Load(index);
             }
         }
+
+        // Whether a time set for now or earlier has come, within the clock's rounding.
+        static bool Due(double at) => at <= clock + 1e-6;
 
         // The host says which two objects' colliders meet (enter) or part; false when no message goes.
         public static bool Contact(GameObject a, GameObject b, bool enter)
@@ -139,6 +141,12 @@ namespace UnityEngine
             g.transform.parent?.children.Remove(g.transform);
             g.destroyed = true;
             objects.Remove(g);
+        }
+
+        internal static void DestroyNow(Component c)
+        {
+            c.gameObject.components.Remove(c);
+            c.destroyed = true;
         }
 
         static IEnumerable<MonoBehaviour> Behaviours() => objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>());

@@ -42,8 +42,7 @@ public class iTween : MonoBehaviour
     void End()
     {
         transform.position = origin;
-        gameObject.components.Remove(this);
-        destroyed = true;
+        Engine.DestroyNow(this);
     }
 
     public static void Stop(GameObject target)
